@@ -1,0 +1,29 @@
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Runs the start with input lines, as a player would, and returns what it printed.</summary>
+static class Play
+{
+    /// <summary>From the menu through the intro into the active game.</summary>
+    public const string Intro = "click=ButtonPlay\n0.1\nReturn\nReturn\nReturn\nReturn\n2.1\n";
+
+    public static string Run(string input)
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try { Program.Run(new StringReader(input)); }
+        finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+
+    /// <summary>Plays the intro first, as a new game does, then the input.</summary>
+    public static string Level(string input)
+    {
+        VideoController.firstPlay = true;
+        return Run(Intro + input);
+    }
+}
