@@ -26,4 +26,15 @@ static class Play
         VideoController.firstPlay = true;
         return Run(Intro + input);
     }
+
+    /// <summary>Asserts that the parts are printed in this order.</summary>
+    public static void InOrder(string output, params string[] parts)
+    {
+        int at = 0;
+        foreach (var part in parts)
+        {
+            at = output.IndexOf(part, at, StringComparison.Ordinal);
+            Assert.True(at >= 0, "missing, or out of order: " + part + "\n" + output);
+        }
+    }
 }
