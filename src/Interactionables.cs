@@ -46,7 +46,6 @@ public class Interactionables : MonoBehaviour
                 currentInteractableObject = null;
                 rootUI.Q("FKey").visible = false;
             }
-            rootUI.Q("FKey").visible = false;
         }
     }
 
