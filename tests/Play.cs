@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Xunit;
 
@@ -25,6 +26,15 @@ static class Play
     {
         VideoController.firstPlay = true;
         return Run(Intro + input);
+    }
+
+    /// <summary>The game time of the first line that holds the part.</summary>
+    public static float TimeOf(string output, string part)
+    {
+        int at = output.IndexOf(part, StringComparison.Ordinal);
+        Assert.True(at >= 0, "missing: " + part);
+        int start = output.LastIndexOf('\n', at) + 1;
+        return float.Parse(output.Substring(start, at - start).Trim(), CultureInfo.InvariantCulture);
     }
 
     /// <summary>Asserts that the parts are printed in this order.</summary>
