@@ -24,8 +24,8 @@ public static class Scenes
         // "- World -" first, so that GameObject.Find meets its items before the library's slot gems.
         var world = Make("- World -");
         var collectables = Make("Collectables", world);
-        Item("PickelPivot", "Pickel", collectables, -1.5f, 0.15f, 3).AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
-        foreach (var (number, x) in new[] { (1, 1.5f), (4, 3f), (6, 4.5f) }) Coal(number, collectables, x, 0.15f, 3);
+        Item("PickelPivot", "Pickel", collectables, -1.5f, 0.15f, 3).transform.Find("Pickel").gameObject.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
+        foreach (var (number, z) in new[] { (1, 2f), (4, 0.5f), (6, -1f) }) Coal(number, collectables, 6, 0.15f, z);
         var placeables = Make("Placeables", world);
         var gemPivots = new GameObject[3];
         for (int i = 0; i < 3; i++)
@@ -37,7 +37,7 @@ public static class Scenes
         foreach (var (number, x) in new[] { (2, 1.5f), (3, 3f), (5, 4.5f) }) Coal(number, placeables, x, 1, 7.5f).GetComponent<Rigidbody>().isKinematic = true;
         var slots = new GameObject[3];
         for (int i = 0; i < 3; i++) slots[i] = Trigger("EdelsteinSlot" + (i + 1), placeables, -1.5f + 1.5f * i, 1, -5);
-        Trigger("LoreTrigger", placeables, 4.5f, 1, -5);
+        Trigger("LoreTrigger", placeables, 6, 1, -5);
         var map = Make("Map", world);
         Box(Make("Floor", Make("Ground", map), 0, -0.5f, 0), 40, 1, 40);
         Box(Make("Fels", Make("Obstacles", map), 0, 1.5f, 8), 16, 3, 1);
@@ -84,8 +84,8 @@ public static class Scenes
         foreach (var gem in new[] { library.Edelstein1, library.Edelstein2, library.Edelstein3 }) gem.SetActive(false);
 
         Box(Make("MagischesTor", null, 0, 1.5f, -6.5f), 4, 3, 0.5f).gameObject.AddComponent<Animator>();
-        Make("Seil", null, 6, 2, -5).AddComponent<Animator>();
-        var lore = Make("Lore", null, 6, 0.5f, -5);
+        Make("Seil", null, 7.5f, 2, -5).AddComponent<Animator>();
+        var lore = Make("Lore", null, 7.5f, 0.5f, -5);
         Box(lore, 1, 1, 1.5f);
         lore.AddComponent<Animator>().BindClip("PullLore", 3, (3, "StartStoneFall"));
         var mainRoom = Make("MainRoom", null, 0, 6, 0);

@@ -28,13 +28,25 @@ static class Play
         return Run(Intro + input);
     }
 
+    /// <summary>Plays the start's walkthrough up to the comment line that begins with the marker, then more lines.</summary>
+    public static string Walkthrough(string marker, string more = "")
+    {
+        string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "walkthrough.txt"));
+        int end = marker == null ? text.Length : text.IndexOf("\n# " + marker, StringComparison.Ordinal);
+        Assert.True(end >= 0, "no marker " + marker);
+        VideoController.firstPlay = true;
+        return Run(text[..end] + "\n" + more);
+    }
+
+    public static int Count(string output, string part) => output.Split(part).Length - 1;
+
     /// <summary>The game time of the first line that holds the part.</summary>
     public static float TimeOf(string output, string part)
     {
         int at = output.IndexOf(part, StringComparison.Ordinal);
         Assert.True(at >= 0, "missing: " + part);
-        int start = output.LastIndexOf('\n', at) + 1;
-        return float.Parse(output.Substring(start, at - start).Trim(), CultureInfo.InvariantCulture);
+        string line = output.Substring(output.LastIndexOf('\n', at) + 1).TrimStart();
+        return float.Parse(line[..line.IndexOf(' ')], CultureInfo.InvariantCulture);
     }
 
     /// <summary>Asserts that the parts are printed in this order.</summary>
