@@ -6,12 +6,11 @@ using UnityEngine.Video;
 
 public static class Scenes
 {
-    /// <summary>The level's player; null in the main menu.</summary>
+    /// <summary>The level's player; null, or destroyed, outside the level.</summary>
     public static GameObject player;
 
     public static void MainMenu()
     {
-        player = null;
         var menu = Document("MainMenu", "UI/MainMenu.uxml");
         var loadingScreen = Document("LoadingScreen", "UI/LoadingScreen.uxml");
         loadingScreen.SetActive(false);

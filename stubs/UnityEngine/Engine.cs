@@ -27,7 +27,7 @@ namespace UnityEngine
         }
 
         /// <summary>Game time of the current frame, in seconds.</summary>
-        public static float time { get; private set; }
+        internal static float time { get; private set; }
 
         public static void Print(string text) => Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0,7:0.00}  {1}", time, text));
 
@@ -98,7 +98,7 @@ namespace UnityEngine
         }
 
         /// <summary>Prints a script's exception with its type and message, and goes on, as Unity does.</summary>
-        public static void Guard(Action action)
+        internal static void Guard(Action action)
         {
             try { action(); }
             catch (Exception e)
@@ -157,7 +157,7 @@ namespace UnityEngine
         internal static void Clear() => notes.Clear();
     }
 
-    public enum KeyCode { None, Space, Return, Escape, LeftShift, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, A, D, F, G, S, W, Mouse0, Mouse1 }
+    public enum KeyCode { Space, Return, Escape, LeftShift, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, A, D, F, G, S, W, Mouse0, Mouse1 }
 
     /// <summary>The start sets the keys held and newly pressed, and the pointer, for each frame.</summary>
     public static class Input
@@ -182,7 +182,7 @@ namespace UnityEngine
         static float Pair(KeyCode plus, KeyCode minus) => (GetKey(plus) ? 1 : 0) - (GetKey(minus) ? 1 : 0);
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Confined }
 
     public static class Cursor
     {

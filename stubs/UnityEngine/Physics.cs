@@ -8,15 +8,15 @@ namespace UnityEngine
 {
     public class PhysicMaterial : Object { }
 
-    /// <summary>A box of size around the object's position plus center.</summary>
+    /// <summary>A box of that size around the object's position.</summary>
     public class Collider : Component
     {
-        public Vector3 center, size = new Vector3(1, 1, 1);
+        public Vector3 size = new Vector3(1, 1, 1);
         public bool isTrigger;
         public PhysicMaterial sharedMaterial;
         public PhysicMaterial material { get => sharedMaterial; set => sharedMaterial = value; }
 
-        internal Vector3 Center => transform.position + center;
+        internal Vector3 Center => transform.position;
         internal virtual Vector3 Half => size * 0.5f;
 
         /// <summary>Distance from a point to the shape, 0 inside it.</summary>
