@@ -22,23 +22,24 @@ namespace UnityEngine
         /// <summary>Distance from a point to the shape, 0 inside it.</summary>
         internal virtual float Distance(Vector3 point)
         {
-            var outside = new Vector3();
-            for (int i = 0; i < 3; i++) outside[i] = Math.Max(0, Math.Abs(point[i] - Center[i]) - Half[i]);
+            var (offset, half, outside) = (point - Center, Half, new Vector3());
+            for (int i = 0; i < 3; i++) outside[i] = Math.Max(0, Math.Abs(offset[i]) - half[i]);
             return outside.magnitude;
         }
 
         /// <summary>Distance along a unit direction to the shape, negative when the ray misses.</summary>
         internal virtual float Hit(Vector3 origin, Vector3 direction)
         {
+            var (offset, half) = (Center - origin, Half);
             float near = 0, far = float.MaxValue;
             for (int i = 0; i < 3; i++)
             {
                 if (Math.Abs(direction[i]) < 1e-6f)
                 {
-                    if (Math.Abs(origin[i] - Center[i]) > Half[i]) return -1;
+                    if (Math.Abs(offset[i]) > half[i]) return -1;
                     continue;
                 }
-                float a = (Center[i] - Half[i] - origin[i]) / direction[i], b = (Center[i] + Half[i] - origin[i]) / direction[i];
+                float a = (offset[i] - half[i]) / direction[i], b = (offset[i] + half[i]) / direction[i];
                 near = Math.Max(near, Math.Min(a, b));
                 far = Math.Min(far, Math.Max(a, b));
             }
@@ -154,8 +155,9 @@ namespace UnityEngine
 
         static bool Overlap(Collider a, Collider b, Vector3 shift)
         {
+            var (offset, reach) = (a.Center + shift - b.Center, a.Half + b.Half);
             for (int i = 0; i < 3; i++)
-                if (Math.Abs(a.Center[i] + shift[i] - b.Center[i]) >= a.Half[i] + b.Half[i]) return false;
+                if (Math.Abs(offset[i]) >= reach[i]) return false;
             return true;
         }
     }
