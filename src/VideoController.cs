@@ -37,6 +37,7 @@ public class VideoController : MonoBehaviour
         {
             blackScreen.SetActive(false);
             gameState.GetComponent<GameState>().gameActive = true;
+            inventoryOverlay.SetActive(true);
         }
     }
     private IEnumerator VideoDelay()
@@ -50,7 +51,7 @@ public class VideoController : MonoBehaviour
     void Update()
     {
         // check for each video and switch them at the push of the enter key
-        if (Input.GetKeyDown(KeyCode.Return))
+        if (firstPlay && sceneCounter < 5 && Input.GetKeyDown(KeyCode.Return))
         {
             // The counter is raised before the checks, so the first press moves from video 1 to
             // video 2.

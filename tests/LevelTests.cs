@@ -18,7 +18,8 @@ public class LevelTests
         Assert.DoesNotContain("Help shown", output);
         Assert.False(GameActive);
 
-        output = Play.Run("click=ButtonPlay\n0.1\nReturn\nReturn\nReturn\nReturn\n2.1");
+        // A fifth Return while video 5 plays changes nothing.
+        output = Play.Run("click=ButtonPlay\n0.1\nReturn\nReturn\nReturn\nReturn\nReturn\n2.1");
         Play.InOrder(output, "Video5 plays", "Video5 stops", "VideoCanvas hidden", "InventoryOverlay shown");
         Assert.True(GameActive);
         Assert.False(VideoController.firstPlay);
@@ -28,9 +29,11 @@ public class LevelTests
     public void ALaterLoadOfTheLevelSkipsTheIntro()
     {
         VideoController.firstPlay = false;
-        string output = Play.Run("click=ButtonPlay\n0.1");
-        Assert.DoesNotContain("Video1 plays", output);
+        string output = Play.Run("click=ButtonPlay\n0.1\nReturn\n0.1");
+        Assert.DoesNotContain("Video", output);
         Assert.Contains("BlackScreen hidden", output);
+        Assert.Contains("InventoryOverlay shown", output);
+        Assert.DoesNotContain("Exception", output);
         Assert.True(GameActive);
     }
 
