@@ -108,11 +108,12 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit)
         {
             hit = new RaycastHit { distance = float.MaxValue };
+            var unit = direction.normalized;
             foreach (var c in Colliders().Where(c => c.gameObject.layer != 2 && c.Distance(origin) > 0))
             {
-                float distance = c.Hit(origin, direction.normalized);
+                float distance = c.Hit(origin, unit);
                 if (distance >= 0 && distance < hit.distance)
-                    hit = new RaycastHit { collider = c, point = origin + direction.normalized * distance, distance = distance };
+                    hit = new RaycastHit { collider = c, point = origin + unit * distance, distance = distance };
             }
             return hit.collider != null;
         }
