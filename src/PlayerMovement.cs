@@ -103,8 +103,8 @@ public class PlayerMovement : MonoBehaviour
 
             // Builds the movement direction from yaw. At yaw 90, cos = 0 and sin = 1, so holding W
             // (vertical 1) gives x = 3.5 and z = 0.
-            playerMovementX = Mathf.Cos(0.017453293f * localRotation.y); // convert rotation angles to rad
-            playerMovementZ = Mathf.Sin(0.017453293f * localRotation.y);
+            playerMovementX = Mathf.Cos(Mathf.Deg2Rad * localRotation.y); // convert rotation angles to rad
+            playerMovementZ = Mathf.Sin(Mathf.Deg2Rad * localRotation.y);
             // The current vertical velocity is kept, so gravity and the jump impulse are not
             // overwritten by horizontal input.
             playerObject.GetComponent<Rigidbody>().velocity = new Vector3((inputHorizontalAxis * playerMovementX + inputVerticalAxis * playerMovementZ) * playerSpeed, playerObject.GetComponent<Rigidbody>().velocity.y, (inputVerticalAxis * playerMovementX + inputHorizontalAxis * playerMovementZ * -1) * playerSpeed);
