@@ -77,7 +77,7 @@ public class UIMainMenu : MonoBehaviour
             buttonPlay.clicked += ButtonPlayEvent;
             buttonSettings.clicked += ButtonSettingsEvent;
             buttonQuestionmark.clicked += ButtonQuestionmarkEvent;
-            buttonSettingsPanelBack.clicked += ButtonSettingsPanelPackEvent;
+            buttonSettingsPanelBack.clicked += ButtonSettingsPanelBackEvent;
             buttonCreditsPanelBack.clicked += ButtonCreditsPanelBackEvent;
         }
     }
@@ -219,7 +219,7 @@ public class UIMainMenu : MonoBehaviour
         rootUIMainMenu.Q("CreditsPanel").style.display = DisplayStyle.Flex;
     }
 
-    public void ButtonSettingsPanelPackEvent()
+    public void ButtonSettingsPanelBackEvent()
     {
         rootUIMainMenu.Q("SettingsPanel").style.display = DisplayStyle.None;
         rootUIMainMenu.Q("StartPage").style.display = DisplayStyle.Flex;
