@@ -9,7 +9,7 @@ public class MouseView : MonoBehaviour
     public float xAngle;
     public float yAngle;
     [HideInInspector]
-    public float relYPosition;
+    public float relXPosition;
     public float defaultCameraXRotation;
     void Start()
     {
@@ -27,7 +27,7 @@ public class MouseView : MonoBehaviour
         // 25, plus 15 = 40.
         float relY = ((mouseY / (Screen.height * .5f))-1) * -1;
         // Horizontal mouse offset, from -1 at the left edge to +1 at the right.
-        relYPosition = ((mouseX / (Screen.width * .5f))-1);
+        relXPosition = ((mouseX / (Screen.width * .5f))-1);
         rotationMovement = new Vector3(((Mathf.Clamp(relY * xAngle, -75, 25)) + defaultCameraXRotation), playerObject.transform.rotation.eulerAngles.y, cameraView.transform.rotation.eulerAngles.z);
         cameraView.transform.rotation = Quaternion.Euler(rotationMovement);
         if(Cursor.visible){
