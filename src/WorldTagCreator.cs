@@ -29,9 +29,9 @@ public class WorldTagCreator : MonoBehaviour
                     // assigned.
                     parent.tag = "Collectable";
 
-                    foreach (Transform children in parent.transform)
+                    foreach (Transform child in parent.transform)
                     {
-                        children.tag = "Collectable";
+                        child.tag = "Collectable";
                     }
                 }
             }
@@ -41,9 +41,9 @@ public class WorldTagCreator : MonoBehaviour
                 {
                     parent.tag = "Placeable";
 
-                    foreach (Transform children in parent.transform)
+                    foreach (Transform child in parent.transform)
                     {
-                        children.tag = "Placeable";
+                        child.tag = "Placeable";
                     }
                 }
             }
@@ -60,9 +60,9 @@ public class WorldTagCreator : MonoBehaviour
                             // IsGrounded to detect these objects.
                             parent.gameObject.layer = 6; // layer Ground -> so the player ground detection doesnt only works on specific gameobjects
 
-                            foreach (Transform children in parent.transform)
+                            foreach (Transform child in parent.transform)
                             {
-                                children.gameObject.layer = 6;
+                                child.gameObject.layer = 6;
                             }
 
                         }
@@ -82,9 +82,9 @@ public class WorldTagCreator : MonoBehaviour
                 foreach (Transform parent in area.transform)
                 {
                     parent.tag = "Interactionable";
-                    foreach (Transform children in parent.transform)
+                    foreach (Transform child in parent.transform)
                     {
-                        children.tag = "Interactionable";
+                        child.tag = "Interactionable";
                     }
                 }
             }
